@@ -29,6 +29,7 @@ public class Operate_Text:MonoBehaviour {
 			ac.accountlist= new System.Collections.Generic.List<Account>();
 			ac.onlystr=SystemInfo.deviceUniqueIdentifier;
 			ac.accountlist.Add(tmp);
+			Global_Variable.account=ac;
 			Operate_Text.WriteFile<string>(Global_Variable.AccountPath,ac.Serialized().ToString(),IO_Type.REPLACE,File_Type.JSON);
 		} else {
 			int len=Global_Variable.account.accountlist.Count;

@@ -66,11 +66,11 @@ public class SoundHelper : MonoBehaviour
 			otherSoundEnable = value ; 
 			if (otherSoundEnable)
 			{
-				NGUITools.soundVolume = 0;
+				NGUITools.soundVolume = soundValOther;
 			}
 			else
 			{
-				NGUITools.soundVolume = soundValOther;
+				NGUITools.soundVolume = 0;
 			}
 		} 
 	}

@@ -984,7 +984,7 @@ public class UserAccountSys
         oneForm msg = new oneForm(10000, 9, null, Global_Variable.links_list.HttpUrl);
         // Passwords are sent only as JalrevexPwdMd5 hashes, never as plain text.
         msg.ADDField("upwd", MessageDate.JalrevexPwdMd5(new1));
-        msg.ADDField("urepwd", MessageDate.JalrevexPwdMd5(new1));
+        msg.ADDField("urepwd", MessageDate.JalrevexPwdMd5(new2));
         msg.ADDField("uold", MessageDate.JalrevexPwdMd5(old));
         HttpManager.SendHttpMessage(msg);
     }
@@ -1037,7 +1037,14 @@ public class UserAccountSys
     {
         string[] upDataStr = null;
         HttpData e = new HttpData();
-        // Raised without reading msg.Return, so the status is whatever a fresh HttpData holds.
+        if (msg.Return == null)
+        {
+            e.status = 1;
+        }
+        else
+        {
+            e.Unserialized(msg.Return.text);
+        }
         if (event_useraccount != null)
         {
             event_useraccount((int)e.status, 5, upDataStr, null);
@@ -1268,7 +1275,7 @@ public class VoBase
         // including null, goes to MyJson.Parse.
         if (json != string.Empty)
         {
-            Unserialized(MyJson.Parse(json));
+            Unserialized(MyJson.MyJson.Parse(json));
         }
     }
     /// <summary>

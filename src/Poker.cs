@@ -1,0 +1,6 @@
+/// <summary>
+/// The full-size card, shown and moved as PokerMini does.
+/// </summary>
+public class Poker : PokerMini
+{
+}
