@@ -275,7 +275,7 @@ namespace UnityEngine
     /// <summary>
     /// Loads what the host's part put into the table with Add (the editor's prefabs and assets),
     /// else a file under Resources/ in the program's folder: .png and .jpg give a Texture2D, .wav
-    /// an AudioClip.
+    /// an AudioClip. A loaded asset is named after the last part of its path.
     /// </summary>
     public static class Resources
     {
@@ -298,10 +298,9 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             Object asset;
-            if (table.TryGetValue(path, out asset))
-                return asset;
+            table.TryGetValue(path, out asset);
             string file = AppContext.BaseDirectory + "Resources/" + path;
-            if (File.Exists(file + ".wav"))
+            if (asset == null && File.Exists(file + ".wav"))
                 asset = AudioClip.FromWav(File.ReadAllBytes(file + ".wav"));
             foreach (string ext in new string[] { ".png", ".jpg" })
             {
