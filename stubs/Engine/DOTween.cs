@@ -123,11 +123,6 @@ namespace DG.Tweening
                     t.Step(deltaTime);
             }
         }
-
-        internal static void Clear()
-        {
-            tweens.Clear();
-        }
     }
 
     public static class TweenSettingsExtensions

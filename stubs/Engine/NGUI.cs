@@ -84,15 +84,11 @@ public abstract class UITweener : MonoBehaviour
 /// <summary>Moves position and local scale from one transform's to the other's.</summary>
 public class TweenTransform : UITweener
 {
-    public Transform from;
-    public Transform to;
     Vector3 fromPosition, toPosition, fromScale, toScale;
 
     public static TweenTransform Begin(GameObject go, float duration, Transform from, Transform to)
     {
         TweenTransform tween = Get<TweenTransform>(go);
-        tween.from = from;
-        tween.to = to;
         tween.fromPosition = from.position;
         tween.toPosition = to.position;
         tween.fromScale = from.localScale;

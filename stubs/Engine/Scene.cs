@@ -40,11 +40,6 @@ namespace UnityEngine
             return original is Component ? map[original] : clone;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
         /// <summary>Removes the object at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
@@ -119,10 +114,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public bool activeSelf { get; internal set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -188,19 +179,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         /// <summary>
@@ -447,7 +428,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The host's part of the stand-in: RunFrame plays one frame of the scene, as Unity's player
-    /// loop does; Reset empties the scene.
+    /// loop does.
     /// </summary>
     public static class EngineHost
     {
@@ -501,17 +482,6 @@ namespace UnityEngine
             foreach (Object obj in destroyQueue.ToArray())
                 DestroyNow(obj);
             destroyQueue.Clear();
-        }
-
-        /// <summary>Empties the scene, the coroutines, the tweens and the Resources table.</summary>
-        public static void Reset()
-        {
-            roots.Clear();
-            coroutines.Clear();
-            destroyQueue.Clear();
-            DG.Tweening.DOTween.Clear();
-            Resources.table.Clear();
-            Time.time = 0;
         }
 
         static List<MonoBehaviour> Behaviours(GameObject go)
