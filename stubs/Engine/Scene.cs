@@ -19,15 +19,10 @@ namespace UnityEngine
             set { objName = value; }
         }
 
+        /// <summary>Clones a GameObject, or the GameObject of a component, with its children.</summary>
         public static Object Instantiate(Object original)
         {
             GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
-            if (source == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(source, map);
             foreach (KeyValuePair<Object, Object> pair in map)
