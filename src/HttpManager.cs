@@ -47,14 +47,29 @@ public class HttpManager
     /// </summary>
     static void CallBack(oneForm msg)
     {
-        switch (msg.subId)
+        if (msg.subId == 11)
         {
-            case 11: UserAccountSys.CallBack_InitAccountSys(msg); break;
-            case 5: UserAccountSys.CallBack_ModifyNick(msg); break;
-            case 7: UserAccountSys.CallBack_BindingPhoneNumber(msg); break;
-            case 8: UserAccountSys.CallBack_RealNameAuthentication(msg); break;
-            case 9: UserAccountSys.CallBack_ChangePassword(msg); break;
-            case 10: UserAccountSys.CallBack_UnBindingPhoneNumber(msg); break;
+            UserAccountSys.CallBack_InitAccountSys(msg);
+        }
+        else if (msg.subId == 5)
+        {
+            UserAccountSys.CallBack_ModifyNick(msg);
+        }
+        else if (msg.subId == 7)
+        {
+            UserAccountSys.CallBack_BindingPhoneNumber(msg);
+        }
+        else if (msg.subId == 8)
+        {
+            UserAccountSys.CallBack_RealNameAuthentication(msg);
+        }
+        else if (msg.subId == 9)
+        {
+            UserAccountSys.CallBack_ChangePassword(msg);
+        }
+        else if (msg.subId == 10)
+        {
+            UserAccountSys.CallBack_UnBindingPhoneNumber(msg);
         }
     }
 }

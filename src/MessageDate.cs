@@ -11,7 +11,7 @@ public class MessageDate
     /// </summary>
     public static string JalrevexPwdMd5(string password)
     {
-        byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(password));
+        byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(password));
         StringBuilder sb = new StringBuilder();
         foreach (byte b in hash)
         {

@@ -9,7 +9,7 @@ public class ParticleTests
         TestScene.Ensure();
         GameObject fx = new GameObject("ptFx");
         fx.AddComponent<ParticleSystem>();
-        TestScene.Child<Renderer>(fx.transform, "glow");
+        Renderer prefab = TestScene.Child<Renderer>(fx.transform, "glow");
         Resources.Add("Particle/Bt_eff", fx);
         UIPanel panel = new GameObject("ptPanel").AddComponent<UIPanel>();
         panel.startingRenderQueue = 3200;
@@ -20,9 +20,15 @@ public class ParticleTests
         Assert.Same(panel, p.RenderManage.panel);
         Assert.Same(p.RenderManage, p.ParObj.GetComponent<RenderQueueManage>());
         Assert.NotNull(p.particleSystem);
+        UIPanel upper = new GameObject("ptUpper").AddComponent<UIPanel>();
+        upper.startingRenderQueue = 3300;
+        ParticlePro q = ParticleManager.GetParticleInfo(ParticleName.Bt_eff, upper, upper.transform, Vector3.zero);
         TestScene.Run(0.1f);
         Assert.Equal(3201, p.ParObj.GetComponentsInChildren<Renderer>()[0].material.renderQueue);
+        Assert.Equal(3301, q.ParObj.GetComponentsInChildren<Renderer>()[0].material.renderQueue);
+        Assert.Equal(0, prefab.sharedMaterial.renderQueue);
         Assert.Null(ParticleManager.GetParticleInfo(ParticleName.jdt_beng, panel, panel.transform, Vector3.zero));
         Object.Destroy(panel.gameObject);
+        Object.Destroy(upper.gameObject);
     }
 }

@@ -23,14 +23,12 @@ namespace DG.Tweening
         /// <summary>Puts the tween at that time from its start.</summary>
         internal abstract void Goto(float time);
 
-        /// <summary>Rewinds to the start and plays again, killed or not, as long as auto-kill is off.</summary>
+        /// <summary>Rewinds to the start and plays again; with auto-kill off the tween is still listed.</summary>
         public void Restart()
         {
             elapsed = 0;
             playing = true;
             Goto(0);
-            if (!DOTween.tweens.Contains(this))
-                DOTween.tweens.Add(this);
         }
 
         internal void Step(float deltaTime)

@@ -65,8 +65,6 @@ public abstract class UITweener : MonoBehaviour
         this.duration = duration;
         elapsed = 0;
         enabled = true;
-        if (duration <= 0)
-            Update();
     }
 
     void Update()
@@ -81,26 +79,24 @@ public abstract class UITweener : MonoBehaviour
     protected abstract void OnUpdate(float factor);
 }
 
-/// <summary>Moves position and local scale from one transform's to the other's.</summary>
+/// <summary>Moves position and local scale from one transform's to the other's, read each update.</summary>
 public class TweenTransform : UITweener
 {
-    Vector3 fromPosition, toPosition, fromScale, toScale;
+    Transform from, to;
 
     public static TweenTransform Begin(GameObject go, float duration, Transform from, Transform to)
     {
         TweenTransform tween = Get<TweenTransform>(go);
-        tween.fromPosition = from.position;
-        tween.toPosition = to.position;
-        tween.fromScale = from.localScale;
-        tween.toScale = to.localScale;
+        tween.from = from;
+        tween.to = to;
         tween.Play(duration);
         return tween;
     }
 
     protected override void OnUpdate(float factor)
     {
-        transform.position = Vector3.LerpUnclamped(fromPosition, toPosition, factor);
-        transform.localScale = Vector3.LerpUnclamped(fromScale, toScale, factor);
+        transform.position = Vector3.LerpUnclamped(from.position, to.position, factor);
+        transform.localScale = Vector3.LerpUnclamped(from.localScale, to.localScale, factor);
     }
 }
 

@@ -184,31 +184,23 @@ namespace UnityEngine
         /// </summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool received = false;
             foreach (Component c in components.ToArray())
             {
                 if (c is MonoBehaviour)
-                    received |= EngineHost.Call(c, methodName, value);
+                    EngineHost.Call(c, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        /// <summary>An active object by name, or by a path from a root such as "UIHall/Camera".</summary>
+        /// <summary>An active object by name.</summary>
         public static GameObject Find(string name)
         {
             GameObject found = null;
-            string[] path = name.Trim('/').Split(new char[] { '/' }, 2);
             foreach (GameObject root in EngineHost.roots.ToArray())
             {
                 EngineHost.Walk(root, go =>
                 {
-                    if (found == null && go.name == path[0] && go.activeInHierarchy && (path.Length == 1 || go.transform.parent == null))
-                    {
-                        Transform t = path.Length == 1 ? go.transform : go.transform.Find(path[1]);
-                        if (t != null && t.gameObject.activeInHierarchy)
-                            found = t.gameObject;
-                    }
+                    if (found == null && go.name == name && go.activeInHierarchy)
+                        found = go;
                 });
             }
             return found;
@@ -470,8 +462,11 @@ namespace UnityEngine
             {
                 foreach (Camera c in root.GetComponentsInChildren<Camera>())
                 {
-                    if (Running(c))
-                        c.gameObject.SendMessage("OnPreRender", SendMessageOptions.DontRequireReceiver);
+                    foreach (MonoBehaviour b in Behaviours(c.gameObject))
+                    {
+                        if (Running(c) && Running(b))
+                            Call(b, "OnPreRender", null);
+                    }
                 }
             }
             foreach (Object obj in destroyQueue.ToArray())
@@ -529,15 +524,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go == null)
-            {
-                Component c = (Component)obj;
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                coroutines.RemoveAll(co => co.owner == c);
-                return;
-            }
+            GameObject go = (GameObject)obj;
             go.transform.Attach(null);
             roots.Remove(go);
             go.sceneRoot = false;
@@ -554,7 +541,7 @@ namespace UnityEngine
         /// Calls a method found by name in the target's class or its bases, whatever its access,
         /// with no argument or with the one given. An exception is logged, as Unity does.
         /// </summary>
-        internal static bool Call(object target, string name, object arg)
+        internal static void Call(object target, string name, object arg)
         {
             Type type = target.GetType();
             string key = type.FullName + "." + name + (arg == null ? "()" : "(1)");
@@ -572,18 +559,15 @@ namespace UnityEngine
                 methods[key] = method;
             }
             if (method == null)
-                return false;
+                return;
             try
             {
-                object result = method.Invoke(target, arg == null ? null : new object[] { arg });
-                if (result is IEnumerator && target is MonoBehaviour)
-                    ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
+                method.Invoke(target, arg == null ? null : new object[] { arg });
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogError(e.InnerException);
             }
-            return true;
         }
     }
 }

@@ -171,7 +171,6 @@ namespace UnityEngine
 
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1,
     }
 
@@ -240,7 +239,7 @@ namespace UnityEngine
         /// <summary>From min up to, not including, max.</summary>
         public static int Range(int min, int max)
         {
-            return max <= min ? min : random.Next(min, max);
+            return random.Next(min, max);
         }
     }
 
@@ -376,7 +375,7 @@ namespace UnityEngine
             {
                 string chunk = Encoding.ASCII.GetString(wav, pos, 4);
                 if (chunk == "fmt ")
-                    byteRate = BitConverter.ToInt32(wav, pos + 12);
+                    byteRate = BitConverter.ToInt32(wav, pos + 16);
                 else if (chunk == "data" && byteRate > 0)
                     return new AudioClip { length = (float)BitConverter.ToInt32(wav, pos + 4) / byteRate };
             }
@@ -465,9 +464,21 @@ namespace UnityEngine
         public Mesh mesh;
     }
 
+    /// <summary>material gives the renderer its own copy of the shared material on first use.</summary>
     public class Renderer : Component
     {
-        public Material material = new Material();
+        public Material sharedMaterial = new Material();
+        Material instance;
+
+        public Material material
+        {
+            get
+            {
+                if (instance == null)
+                    sharedMaterial = instance = new Material { renderQueue = sharedMaterial.renderQueue };
+                return instance;
+            }
+        }
     }
 
     public class ParticleSystem : Component
