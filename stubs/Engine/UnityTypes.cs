@@ -527,14 +527,9 @@ namespace UnityEngine
             });
         }
 
-        public bool isDone
-        {
-            get { return request.IsCompleted; }
-        }
-
         public override bool keepWaiting
         {
-            get { return !isDone; }
+            get { return !request.IsCompleted; }
         }
     }
 }
