@@ -36,6 +36,7 @@ public class Desk
         if (self != null)
         {
             self.DeskPlayerNum = playerNum;
+            self.PlayerArr.RemoveEvents();
             self.PlayerArr = null;
             self.playerSelf = null;
             self = null;
@@ -47,6 +48,7 @@ public class Desk
         if (self != null)
         {
             self.DeskPlayerNum = 4;
+            self.PlayerArr.RemoveEvents();
             self.PlayerArr = null;
             self.playerSelf = null;
             self = null;
@@ -115,6 +117,21 @@ public class Desk
             Global_Variable.event_UpdatePlayerCrit += new Event_UpdatePlayerInfo(Onevent_UpdatePlayerCrit);
             Global_Variable.event_PlayerInfoReconnect += new Event_UpdatePlayerInfo(Onevent_PlayerInfoReconnect);
 
+        }
+
+        /// <summary>
+        /// Undoes the constructor's subscriptions when the desk drops this array.
+        /// </summary>
+        public void RemoveEvents()
+        {
+            Global_Variable.event_HttpGetUserNick -= new Event_HttpGetUserNick(Onevent_HttpGetUserNick);
+
+            Global_Variable.event_PlayerInfoReady -= new Event_UpdatePlayerInfo(Onevent_PlayerInfoReady);
+            Global_Variable.event_UpdatePlayerInfo -= new Event_UpdatePlayerInfo(Onevent_UpdatePlayerInfo);
+            Global_Variable.event_UpdatePlayerRank -= new Event_UpdatePlayerInfo(Onevent_UpdatePlayerRank);
+            Global_Variable.event_UpdatePlayerRankInGame -= new Event_UpdatePlayerInfo(Onevent_UpdatePlayerRankInGame);
+            Global_Variable.event_UpdatePlayerCrit -= new Event_UpdatePlayerInfo(Onevent_UpdatePlayerCrit);
+            Global_Variable.event_PlayerInfoReconnect -= new Event_UpdatePlayerInfo(Onevent_PlayerInfoReconnect);
         }
         private void Onevent_HttpGetUserNick(Dictionary<string, string> dic, int type)
         {

@@ -15,7 +15,7 @@ public class Loading : MonoBehaviour {
     private UILabel lb_tips;
     private UILabel lb_loadAnim;
     private bool isAnim;
-    Tween start_loading;
+    Tweener start_loading;
     string[] loadAnimStr = new string[] { "游戏加载中.", "游戏加载中..", "游戏加载中..." };
 
     private static Loading self = null;
@@ -88,7 +88,7 @@ public class Loading : MonoBehaviour {
     public void Hide(float time = 0.5f)
     {
         if (objSelf.activeSelf)
-        StartProgress(true, uiSlider.value, 1f, 0.5f);
+        StartProgress(true, uiSlider.value, 1f, time);
         
     }
 
@@ -103,6 +103,7 @@ public class Loading : MonoBehaviour {
         {
             if (start_loading != null)
             {
+                start_loading.ChangeValues(from, to, time);
                 start_loading.Restart();
             }
             else
@@ -113,7 +114,7 @@ public class Loading : MonoBehaviour {
                 {
                     uiSlider.value = a;
                     lb_progress.text = Global_Variable.SuperRound(a * 100, 0) + "%";
-                }, 0, 0.8f, 5);
+                }, from, to, time);
 #pragma warning restore 618
                 start_loading.SetAutoKill(false);
             }
@@ -121,15 +122,19 @@ public class Loading : MonoBehaviour {
         }
         else
         {
-            // Finishes from the bar's current value up to 1 over 0.5 s, then resets and hides the
-            // screen.
+            // Stops the show tween, finishes from the bar's current value up to 1 over the given
+            // time, then resets and hides the screen.
+            if (start_loading != null)
+            {
+                start_loading.Pause();
+            }
             float from_tmp = uiSlider.value;
 #pragma warning disable 618
             DOTween.To((a) =>
             {
                 uiSlider.value = a;
                 lb_progress.text = Global_Variable.SuperRound(a * 100, 0) + "%";
-            }, from_tmp, 1f, 0.5f).OnComplete(HideSelf);
+            }, from_tmp, 1f, time).OnComplete(HideSelf);
 #pragma warning restore 618
         }
 

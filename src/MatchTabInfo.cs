@@ -38,12 +38,13 @@ public class MatchTabInfo:VoBase
             JsonNode_Array node2 = node["dict"] as JsonNode_Array;
             dict = new List<MatchTab>();
             for (int i = 0; i < node2.Count; i++){
-                // Null array entries are dropped here, so a list saved with nulls reloads shorter
-                // and later indexes shift.
+                // Null array entries reload as null, so the list keeps its length and positions.
                 if(node2[i].IsNull() == false){
                     MatchTab dd = new MatchTab();
                     dd.Unserialized(node2[i]);
                     dict.Add(dd);
+                }else{
+                    dict.Add(null);
                 }
             }
         }

@@ -201,7 +201,7 @@ public class SoundHelper : MonoBehaviour
 			backSource.clip = ac;
 			backSource.Play();
 			backSource.loop = true;
-			TweenVolume.Begin(backSource.gameObject , 0.5f , soundval);
+			TweenVolume.Begin(backSource.gameObject , 0.5f , soundValBack * soundval);
 			return ;
 		}
 

@@ -45,6 +45,10 @@ public class TestGameAI : MonoBehaviour
 		btnNext=new ButtonObject(uiTrans,7,"Camera/uimatchprize/root/btns/Bt_Again");
 	}
 
+	void OnDestroy(){
+		ButtonObject.OnBtnShow-=ButtonObject_OnBtnShow;
+	}
+
 	private void ButtonObject_OnBtnShow (int btnid)
 	{
 		if(btnid==1){

@@ -107,6 +107,22 @@ public class DeskTests
     }
 
     [Fact]
+    public void DroppedSeatsNoLongerHearGlobalEvents()
+    {
+        AtDesk(() =>
+        {
+            Desk.Self.PlayerArr[0] = NewPlayer(401);
+            Desk.LoadGame(4);
+            Desk.Self.PlayerArr[0] = NewPlayer(401);
+            Global_Variable.OnUpdatePlayerInfo(NewPlayer(401));
+            Assert.Equal(new[] { "InDesk:401", "InDesk:401", "UpdateInfo:401" }, seen);
+            Desk.UnloadGame();
+            Global_Variable.OnUpdatePlayerInfo(NewPlayer(401));
+            Desk.LoadGame(4);
+        });
+    }
+
+    [Fact]
     public void NickReplyOfType2FillsEmptyNicksFromSavedNames()
     {
         AtDesk(() =>

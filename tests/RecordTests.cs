@@ -41,7 +41,7 @@ public class RecordTests
     }
 
     [Fact]
-    public void NullEntriesDroppedByMapsAndTabsKeptByArrays()
+    public void NullEntriesDroppedByMapsKeptByArraysAndTabs()
     {
         GameServerOther other = new GameServerOther();
         other.Unserialized("{\"dict\":{\"1\":null,\"2\":{\"pnum\":3}}}");
@@ -51,7 +51,8 @@ public class RecordTests
 
         MatchTabInfo tabs = new MatchTabInfo();
         tabs.Unserialized("{\"dict\":[null,{\"id\":5}]}");
-        Assert.Equal(5, Assert.Single(tabs.dict).id);
+        Assert.Null(tabs.dict[0]);
+        Assert.Equal(5, tabs.dict[1].id);
 
         Links_List links = new Links_List();
         Assert.StartsWith("{\"HttpUrl\":null,\"TcpLinks\":[null,{", RoundTrip(links, "{\"TcpLinks\":[null,{}]}"));

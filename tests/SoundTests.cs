@@ -51,6 +51,8 @@ public class SoundTests : System.IDisposable
         Assert.Equal(0.2f, back.volume, 3);
         s.RePlaySound("sdBg2", 1);
         Assert.Same(back, Playing("sdBg2"));
+        TestScene.Run(0.6f);
+        Assert.Equal(0.8f, back.volume, 3);
         s.BackSoundEnable = false;
         s.PlaySound("sdBg1", 1);
         s.RePlaySound("sdBg1", 1);

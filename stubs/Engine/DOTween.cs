@@ -1,7 +1,7 @@
 // Replacement for the parts of DOTween that the project calls: DOTween.To, sequences with Append
-// and Insert, Transform.DOLocalMove and DOScale, Restart, SetAutoKill and OnComplete. Tweens are
-// linear and advance with the stand-in engine's frames in game time. Written from the project's
-// calls, not from DOTween's code.
+// and Insert, Transform.DOLocalMove and DOScale, Restart, Pause, ChangeValues, SetAutoKill and
+// OnComplete. Tweens are linear and advance with the stand-in engine's frames in game time. Written
+// from the project's calls, not from DOTween's code.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,6 +31,11 @@ namespace DG.Tweening
             Goto(0);
         }
 
+        public void Pause()
+        {
+            playing = false;
+        }
+
         internal void Step(float deltaTime)
         {
             elapsed = Math.Min(elapsed + deltaTime, duration);
@@ -50,6 +55,7 @@ namespace DG.Tweening
     {
         Func<Action<float>> begin;
         Action<float> apply;
+        internal DOSetter<float> setter;
 
         internal Tweener(float duration, Func<Action<float>> begin)
         {
@@ -62,6 +68,17 @@ namespace DG.Tweening
             if (apply == null)
                 apply = begin();
             apply(duration > 0 ? time / duration : 1f);
+        }
+
+        /// <summary>For a tween made by DOTween.To: new start and end values and duration, rewound.</summary>
+        public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration)
+        {
+            float from = (float)newStartValue, to = (float)newEndValue;
+            begin = () => r => setter(from + (to - from) * r);
+            apply = null;
+            duration = newDuration;
+            elapsed = 0;
+            return this;
         }
     }
 
@@ -98,7 +115,9 @@ namespace DG.Tweening
 
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
-            return Add(new Tweener(duration, () => r => setter(startValue + (endValue - startValue) * r)));
+            Tweener t = new Tweener(0, null);
+            t.setter = setter;
+            return Add(t.ChangeValues(startValue, endValue, duration));
         }
 
         public static Sequence Sequence()

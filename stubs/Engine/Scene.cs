@@ -425,7 +425,7 @@ namespace UnityEngine
         internal static int frameCount;
         static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
-        /// <summary>Start, Update, tweens, coroutines, LateUpdate, OnPreRender, then destroys.</summary>
+        /// <summary>Start, Update, tweens, coroutines, LateUpdate, OnPreRender, then destroys with OnDestroy.</summary>
         public static void RunFrame(float deltaTime)
         {
             frameCount++;
@@ -532,7 +532,11 @@ namespace UnityEngine
             {
                 o.destroyed = true;
                 foreach (Component c in o.components)
+                {
+                    if (c is MonoBehaviour && ((MonoBehaviour)c).awoken && !c.destroyed)
+                        Call(c, "OnDestroy", null);
                     c.destroyed = true;
+                }
             });
             Refresh(go);
         }
