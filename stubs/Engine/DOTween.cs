@@ -70,14 +70,13 @@ namespace DG.Tweening
             apply(duration > 0 ? time / duration : 1f);
         }
 
-        /// <summary>For a tween made by DOTween.To: new start and end values and duration, rewound.</summary>
+        /// <summary>For a tween made by DOTween.To: new start and end values and duration.</summary>
         public Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration)
         {
             float from = (float)newStartValue, to = (float)newEndValue;
             begin = () => r => setter(from + (to - from) * r);
             apply = null;
             duration = newDuration;
-            elapsed = 0;
             return this;
         }
     }
