@@ -715,8 +715,8 @@ public class Links_List : VoBase
         }
         else
             json["TcpLinks"] = jsonNull();
-        json["PayUrl"] = new MyJson.JsonNode_ValueString((string)PayUrl);
-        json["CdnUrl"] = new MyJson.JsonNode_ValueString((string)CdnUrl);
+        json["PayUrl"] = new MyJson.JsonNode_ValueString(PayUrl);
+        json["CdnUrl"] = new MyJson.JsonNode_ValueString(CdnUrl);
         return json;
     }
     /// <summary>
@@ -771,8 +771,8 @@ public class tcpLinks : VoBase
     public override MyJson.IJsonNode Serialized()
     {
         MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-        json["url"] = new MyJson.JsonNode_ValueString((string)url);
-        json["port"] = new MyJson.JsonNode_ValueNumber((double)port);
+        json["url"] = new MyJson.JsonNode_ValueString(url);
+        json["port"] = new MyJson.JsonNode_ValueNumber(port);
         return json;
     }
     public override void Unserialized(MyJson.IJsonNode json)
@@ -831,7 +831,7 @@ public class UserAccountSys
         // binding, 3 password, 4 real-name check, 5 unbinding.
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 0, null, null);
+            event_useraccount(e.status, 0, null, null);
         }
     }
     #endregion
@@ -872,7 +872,7 @@ public class UserAccountSys
                 upDataStr[0] = modifynickItem.unick;
                 if (event_useraccount != null)
                 {
-                    event_useraccount((int)e.status, 1, upDataStr, modifynickItem.bonus);
+                    event_useraccount(e.status, 1, upDataStr, modifynickItem.bonus);
                 }
                 return;
             }
@@ -880,7 +880,7 @@ public class UserAccountSys
         // The failure path carries null data and null bonus.
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 1, upDataStr, null);
+            event_useraccount(e.status, 1, upDataStr, null);
         }
     }
     #endregion
@@ -921,7 +921,7 @@ public class UserAccountSys
         }
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 2, upDataStr, null);
+            event_useraccount(e.status, 2, upDataStr, null);
         }
     }
     #endregion
@@ -966,7 +966,7 @@ public class UserAccountSys
         }
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 4, upDataStr, null);
+            event_useraccount(e.status, 4, upDataStr, null);
         }
     }
     #endregion
@@ -1013,7 +1013,7 @@ public class UserAccountSys
         }
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 3, upDataStr, null);
+            event_useraccount(e.status, 3, upDataStr, null);
         }
     }
     #endregion
@@ -1047,7 +1047,7 @@ public class UserAccountSys
         }
         if (event_useraccount != null)
         {
-            event_useraccount((int)e.status, 5, upDataStr, null);
+            event_useraccount(e.status, 5, upDataStr, null);
         }
     }
     #endregion
@@ -1063,8 +1063,8 @@ public class UserAccountSys
         public override MyJson.IJsonNode Serialized()
         {
             MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-            json["tel"] = new MyJson.JsonNode_ValueNumber((double)tel);
-            json["card"] = new MyJson.JsonNode_ValueNumber((double)card);
+            json["tel"] = new MyJson.JsonNode_ValueNumber(tel);
+            json["card"] = new MyJson.JsonNode_ValueNumber(card);
             return json;
         }
         public override void Unserialized(MyJson.IJsonNode json)
@@ -1093,7 +1093,7 @@ public class UserAccountSys
         public override MyJson.IJsonNode Serialized()
         {
             MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-            json["unick"] = new MyJson.JsonNode_ValueString((string)unick);
+            json["unick"] = new MyJson.JsonNode_ValueString(unick);
             if (bonus != null)
             {
                 MyJson.JsonNode_Array bonusList = new MyJson.JsonNode_Array();
@@ -1144,7 +1144,7 @@ public class UserAccountSys
         public override MyJson.IJsonNode Serialized()
         {
             MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-            json["utel"] = new MyJson.JsonNode_ValueString((string)utel);
+            json["utel"] = new MyJson.JsonNode_ValueString(utel);
             return json;
         }
         public override void Unserialized(MyJson.IJsonNode json)
@@ -1169,8 +1169,8 @@ public class UserAccountSys
         public override MyJson.IJsonNode Serialized()
         {
             MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-            json["ucard"] = new MyJson.JsonNode_ValueString((string)ucard);
-            json["utname"] = new MyJson.JsonNode_ValueString((string)utname);
+            json["ucard"] = new MyJson.JsonNode_ValueString(ucard);
+            json["utname"] = new MyJson.JsonNode_ValueString(utname);
             return json;
         }
         public override void Unserialized(MyJson.IJsonNode json)
@@ -1198,7 +1198,7 @@ public class UserAccountSys
         public override MyJson.IJsonNode Serialized()
         {
             MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-            json["upwd"] = new MyJson.JsonNode_ValueString((string)upwd);
+            json["upwd"] = new MyJson.JsonNode_ValueString(upwd);
             return json;
         }
         public override void Unserialized(MyJson.IJsonNode json)
@@ -1225,10 +1225,10 @@ public class Bonus : VoBase
     public override MyJson.IJsonNode Serialized()
     {
         MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-        json["etype"] = new MyJson.JsonNode_ValueNumber((double)etype);
-        json["id"] = new MyJson.JsonNode_ValueNumber((double)id);
-        json["val"] = new MyJson.JsonNode_ValueNumber((double)val);
-        json["ele"] = new MyJson.JsonNode_ValueNumber((double)ele);
+        json["etype"] = new MyJson.JsonNode_ValueNumber(etype);
+        json["id"] = new MyJson.JsonNode_ValueNumber(id);
+        json["val"] = new MyJson.JsonNode_ValueNumber(val);
+        json["ele"] = new MyJson.JsonNode_ValueNumber(ele);
         return json;
     }
     public override void Unserialized(MyJson.IJsonNode json)
@@ -1298,7 +1298,7 @@ public class LangPack : VoBase
     public override MyJson.IJsonNode Serialized()
     {
         MyJson.JsonNode_Object json = new MyJson.JsonNode_Object();
-        json["lang"] = new MyJson.JsonNode_ValueString((string)lang);
+        json["lang"] = new MyJson.JsonNode_ValueString(lang);
         if (dict != null)
         {
             MyJson.JsonNode_Object kvp = new MyJson.JsonNode_Object();
