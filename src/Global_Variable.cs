@@ -239,11 +239,9 @@ public class Global_Variable
     /// </summary>
     public static DateTime StampToDateTime(int timeStamp)
     {
-        DateTime dateTimeStart = DateTime.MinValue;
         // The epoch is converted with the device's current time zone, so the same stamp can fall
         // on different days on devices in different zones.
-        dateTimeStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timeStamp);
-        return dateTimeStart;
+        return TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(timeStamp);
     }
     public static bool IsAnotherDay(int currUnix)
     {

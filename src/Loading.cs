@@ -128,13 +128,12 @@ public class Loading : MonoBehaviour {
             {
                 start_loading.Pause();
             }
-            float from_tmp = uiSlider.value;
 #pragma warning disable 618
             DOTween.To((a) =>
             {
                 uiSlider.value = a;
                 lb_progress.text = Global_Variable.SuperRound(a * 100, 0) + "%";
-            }, from_tmp, 1f, time).OnComplete(HideSelf);
+            }, from, 1f, time).OnComplete(HideSelf);
 #pragma warning restore 618
         }
 

@@ -41,7 +41,6 @@ public class Operate_Text:MonoBehaviour {
 					break;
 				}
 			}
-			len=Global_Variable.account.accountlist.Count;
 			if (tmp.lqd==1) {
 				Global_Variable.account.accountlist.Add(tmp);
 			} else {
@@ -70,8 +69,7 @@ public class Operate_Text:MonoBehaviour {
 	#region 读取文件  GetFile(文件路径)
 	public static string GetFile (string filepath)
 	{
-		string file = GetFileStr(filepath);
-		return file;
+		return GetFileStr(filepath);
 	}
 	#endregion	
 	
